@@ -1,0 +1,129 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using System.Threading.Tasks;
+using System;
+using ModernHttpClient;
+using System.Net.Http;
+
+namespace VelsaRex.Core
+{
+	public class HomePage
+	{
+		public List<Post> p;
+        public string errorLoading;
+		public string mResponse;
+
+        public HomePage()
+		{
+			UseMyClassAsync();
+        }
+        void UseMyClassAsync()
+        {
+            try
+            {
+                var rootobjet = new RootObject();
+                // Blocks until the download finishes. Task.Run keeps the await off the calling
+                // thread's context, and failures come back wrapped in an AggregateException.
+                var UriTest = Task.Run(async () => await GetPostsAsync()).Result;
+				rootobjet = JsonConvert.DeserializeObject<RootObject>(UriTest);
+				p = rootobjet.posts;
+                this.mResponse = UriTest;
+            }
+            catch (Exception TestRealData)
+            {
+                // On any failure, posts and raw response are both null, with the message kept for
+                // display.
+                this.errorLoading = TestRealData.Message;
+				p = null;
+				this.mResponse = null;
+            }
+        }
+        public async Task<string> GetPostsAsync()
+        {
+			using (var client = new HttpClient(new NativeMessageHandler()))
+			{
+			var mContent = await client.GetStringAsync("https://football-news.example/?json=get_recent_posts&count=10&page=1")
+				.ConfigureAwait(continueOnCapturedContext: false);
+        	return mContent;
+			}
+        }
+		/// <summary>
+		/// Next page number for the paging calls, shared by the instance and static fetches. It
+		/// starts at 2 because page 1 is loaded first, by the constructor or by GetFirstPosts.
+		/// </summary>
+		static int compteur = 2;
+		public static List<Post> GetTempPostsAsync()
+		{
+			try
+			{
+				var rootobjet = new RootObject();
+				var PostArray = Task.Run(async () => await mGetTempPostsAsync()).Result;
+				rootobjet = JsonConvert.DeserializeObject<RootObject>(PostArray);
+				return rootobjet.posts;
+			}
+			catch (Exception)
+			{
+				return null;
+			}
+		}
+		static async Task<string> mGetTempPostsAsync()
+		{
+			using (var client = new HttpClient(new NativeMessageHandler()))
+			{
+				var mContent = await client.GetStringAsync("https://football-news.example/?json=get_recent_posts&count=10&page=" + compteur)
+				.ConfigureAwait(continueOnCapturedContext: false);
+				// Advanced only after a successful download, so a failed request leaves the same
+				// page to be tried again.
+				compteur++;
+				return mContent;
+			}
+		}
+
+		static HttpClient Client = new HttpClient(new NativeMessageHandler());
+		/// <summary>
+		/// Pages here hold 15 posts rather than 10, so page numbers do not match those from
+		/// mGetTempPostsAsync.
+		/// </summary>
+		public async static Task<string> BBLP()
+		{
+			HttpResponseMessage response = await Client.SendAsync(
+				new HttpRequestMessage(HttpMethod.Get, new Uri(
+						"https://football-news.example/?json=get_recent_posts&count=15&page=" + compteur))
+			);
+			if (response.IsSuccessStatusCode)
+			{
+				compteur++;
+				return await response.Content.ReadAsStringAsync();
+			}
+			// A non-success status gives null without advancing the page.
+			return null;
+		}
+
+		public async static Task<string> GetFirstPosts()
+		{
+			HttpResponseMessage response = await Client.SendAsync(
+				new HttpRequestMessage(HttpMethod.Get, new Uri(
+							"https://football-news.example/?json=get_recent_posts&count=15&page=1"))
+			);
+			if (response.IsSuccessStatusCode)
+			{
+				// Also advances the shared page counter; after this call it is one higher than
+				// before.
+				compteur++;
+				return await response.Content.ReadAsStringAsync();
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Throws if articles is not valid JSON. The result is null when the feed has no posts
+		/// field.
+		/// </summary>
+		public static List<Post> WorkPost(string articles)
+		{
+			var job = JsonConvert.DeserializeObject<RootObject>(articles);
+			return job.posts;
+		}
+		public static List<Post>newList;
+    }
+}
