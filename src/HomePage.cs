@@ -12,6 +12,10 @@ namespace VelsaRex.Core
 		public List<Post> p;
         public string errorLoading;
 		public string mResponse;
+		/// <summary>
+		/// Address of the news site whose JSON feed all the fetches read.
+		/// </summary>
+		public static string FeedUrl = "https://football-news.example/";
 
         public HomePage()
 		{
@@ -42,7 +46,7 @@ namespace VelsaRex.Core
         {
 			using (var client = new HttpClient(new NativeMessageHandler()))
 			{
-			var mContent = await client.GetStringAsync("https://football-news.example/?json=get_recent_posts&count=10&page=1")
+			var mContent = await client.GetStringAsync(FeedUrl + "?json=get_recent_posts&count=10&page=1")
 				.ConfigureAwait(continueOnCapturedContext: false);
         	return mContent;
 			}
@@ -70,7 +74,7 @@ namespace VelsaRex.Core
 		{
 			using (var client = new HttpClient(new NativeMessageHandler()))
 			{
-				var mContent = await client.GetStringAsync("https://football-news.example/?json=get_recent_posts&count=10&page=" + compteur)
+				var mContent = await client.GetStringAsync(FeedUrl + "?json=get_recent_posts&count=10&page=" + compteur)
 				.ConfigureAwait(continueOnCapturedContext: false);
 				// Advanced only after a successful download, so a failed request leaves the same
 				// page to be tried again.
@@ -88,7 +92,7 @@ namespace VelsaRex.Core
 		{
 			HttpResponseMessage response = await Client.SendAsync(
 				new HttpRequestMessage(HttpMethod.Get, new Uri(
-						"https://football-news.example/?json=get_recent_posts&count=15&page=" + compteur))
+						FeedUrl + "?json=get_recent_posts&count=15&page=" + compteur))
 			);
 			if (response.IsSuccessStatusCode)
 			{
@@ -103,13 +107,12 @@ namespace VelsaRex.Core
 		{
 			HttpResponseMessage response = await Client.SendAsync(
 				new HttpRequestMessage(HttpMethod.Get, new Uri(
-							"https://football-news.example/?json=get_recent_posts&count=15&page=1"))
+							FeedUrl + "?json=get_recent_posts&count=15&page=1"))
 			);
 			if (response.IsSuccessStatusCode)
 			{
-				// Also advances the shared page counter; after this call it is one higher than
-				// before.
-				compteur++;
+				// Starts the shared page counter over: the next page to fetch is 2.
+				compteur = 2;
 				return await response.Content.ReadAsStringAsync();
 			}
 			return null;
