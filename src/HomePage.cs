@@ -37,7 +37,7 @@ namespace VelsaRex.Core
             {
                 // On any failure, posts and raw response are both null, with the message kept for
                 // display.
-                this.errorLoading = TestRealData.Message;
+                this.errorLoading = TestRealData.GetBaseException().Message;
 				p = null;
 				this.mResponse = null;
             }
