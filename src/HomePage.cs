@@ -28,10 +28,10 @@ namespace VelsaRex.Core
                 var rootobjet = new RootObject();
                 // Blocks until the download finishes. Task.Run keeps the await off the calling
                 // thread's context, and failures come back wrapped in an AggregateException.
-                var UriTest = Task.Run(async () => await GetPostsAsync()).Result;
-				rootobjet = JsonConvert.DeserializeObject<RootObject>(UriTest);
+                var json = Task.Run(async () => await GetPostsAsync()).Result;
+				rootobjet = JsonConvert.DeserializeObject<RootObject>(json);
 				p = rootobjet.posts;
-                this.mResponse = UriTest;
+                this.mResponse = json;
             }
             catch (Exception TestRealData)
             {
@@ -61,8 +61,8 @@ namespace VelsaRex.Core
 			try
 			{
 				var rootobjet = new RootObject();
-				var PostArray = Task.Run(async () => await mGetTempPostsAsync()).Result;
-				rootobjet = JsonConvert.DeserializeObject<RootObject>(PostArray);
+				var json = Task.Run(async () => await mGetTempPostsAsync()).Result;
+				rootobjet = JsonConvert.DeserializeObject<RootObject>(json);
 				return rootobjet.posts;
 			}
 			catch (Exception)
