@@ -33,11 +33,11 @@ namespace VelsaRex.Core
 				p = rootobjet.posts;
                 this.mResponse = json;
             }
-            catch (Exception TestRealData)
+            catch (Exception error)
             {
                 // On any failure, posts and raw response are both null, with the message kept for
                 // display.
-                this.errorLoading = TestRealData.GetBaseException().Message;
+                this.errorLoading = error.GetBaseException().Message;
 				p = null;
 				this.mResponse = null;
             }
