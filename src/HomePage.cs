@@ -19,9 +19,9 @@ namespace VelsaRex.Core
 
         public HomePage()
 		{
-			UseMyClassAsync();
+			LoadFirstPage();
         }
-        void UseMyClassAsync()
+        void LoadFirstPage()
         {
             try
             {
